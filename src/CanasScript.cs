@@ -100,7 +100,7 @@ public class CanasScript : MonoBehaviour
     }
     public void showAd()
     {
-        int ads = Random.Range(0, 5);
+        int ads = Random.Range(0, 6);
 
         switch(ads)
         {

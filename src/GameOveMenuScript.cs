@@ -12,7 +12,7 @@ public class GameOveMenuScript : MonoBehaviour {
     }
     IEnumerator FadeIn()
     {
-        while (GameOverMenuUI.alpha <= 1)
+        while (GameOverMenuUI.alpha < 1)
         {
             GameOverMenuUI.alpha = Mathf.MoveTowards(GameOverMenuUI.alpha, 1, fadeSpeed * Time.deltaTime);
             if (GameOverMenuUI.alpha >= 1)

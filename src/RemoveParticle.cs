@@ -26,6 +26,14 @@ public class RemoveParticle : MonoBehaviour
     {
         if (other.tag == "Player")
         {
+            ps.GetCollisionEvents(other, collisionEvents);
+            for (int i = 0; i < numParticlesAlive; i++)
+            {
+                if (collisionEvents.Exists(e => Vector3.Distance(m_Particles[i].position, e.intersection) < 0.5f))
+                {
+                    m_Particles[i].remainingLifetime = 0;
+                }
+            }
             ps.SetParticles(m_Particles, numParticlesAlive);
         }
     }

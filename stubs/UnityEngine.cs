@@ -357,12 +357,14 @@ public struct ContactPoint2D
     public Vector2 point;
 }
 
-// holds one burst of main.maxParticles particles at its object's position from its first frame
+// holds one burst of main.maxParticles particles at its object's position from its first frame,
+// each kept until its remainingLifetime is 0
 public class ParticleSystem : Component
 {
     public struct Particle
     {
         public Vector3 position;
+        public float remainingLifetime;
     }
     public struct MainModule
     {
@@ -373,16 +375,27 @@ public class ParticleSystem : Component
 
     public int GetParticles(Particle[] particles)
     {
-        live ??= Enumerable.Repeat(new Particle { position = transform.position }, main.maxParticles).ToArray();
+        live ??= Enumerable.Repeat(new Particle { position = transform.position, remainingLifetime = 1 }, main.maxParticles).ToArray();
         int count = Math.Min(live.Length, particles.Length);
         Array.Copy(live, particles, count);
         return count;
     }
-    public void SetParticles(Particle[] particles, int size) => live = particles.Take(size).ToArray();
+    public void SetParticles(Particle[] particles, int size) => live = particles.Take(size).Where(p => p.remainingLifetime > 0).ToArray();
+    // one event for each live particle within half a unit of other
+    public int GetCollisionEvents(GameObject other, List<ParticleCollisionEvent> collisionEvents)
+    {
+        collisionEvents.Clear();
+        collisionEvents.AddRange(live.Where(p => Vector3.Distance(p.position, other.transform.position) < 0.5f)
+            .Select(p => new ParticleCollisionEvent { intersection = p.position }));
+        return collisionEvents.Count;
+    }
     internal override void Reset() => live = null;
 }
 
-public struct ParticleCollisionEvent { }
+public struct ParticleCollisionEvent
+{
+    public Vector3 intersection;
+}
 
 public class AudioClip : Object { }
 
@@ -518,10 +531,12 @@ public struct Vector3
     public static Vector3 operator -(Vector3 a, Vector3 b) => a + -b;
     public static Vector3 operator -(Vector3 a) => a * -1;
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
     {
         Vector3 to = target - current;
-        float distance = (float)Math.Sqrt(to.x * to.x + to.y * to.y + to.z * to.z);
+        float distance = to.magnitude;
         return distance <= maxDistanceDelta || distance == 0 ? target : current + to * (maxDistanceDelta / distance);
     }
 }

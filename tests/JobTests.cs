@@ -230,7 +230,10 @@ public class JobTests
         Assert.Equal(90.6f, Player.playerPower, 4);
         GameObject.Find("PowerField").GetComponent<ParticleSystem>().GetParticles(particles);
         Assert.True(particles[0].position.y < 3);
-        Fly(4.5f);
+        Fly(0.5f);
+        Run("touch PowerBurst(Clone)");
+        Assert.Equal(0, burst.GetParticles(particles));
+        Fly(4f);
         Assert.False(burst);
     }
 
@@ -266,7 +269,7 @@ public class JobTests
         int Rounds()
         {
             int rounds = 1;
-            while (!Run("press startGame", "wait 2.4").Contains("ad: video") && rounds < 12)
+            while (!Run("press startGame", "wait 2.4").Contains("ad: ") && rounds < 12)
             {
                 rounds++;
             }
