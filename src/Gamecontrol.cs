@@ -75,14 +75,14 @@ public class Gamecontrol : MonoBehaviour
         else if(Input.GetMouseButtonDown(0)&& Player.playerPower < 10 && inGame.activeSelf || Input.GetMouseButtonDown(0) && inGame.activeSelf && mouseInBlackhole)
         {
             audioSource.PlayOneShot(audioClip2);
-            GameObject tempExplosion = Instantiate(Explotion, mousePosition, Quaternion.identity) as GameObject;
+            GameObject tempExplosion = Instantiate(Explotion, mousePosition, Quaternion.identity);
             Destroy(tempExplosion, 2f); 
         }
         else if(Input.GetMouseButtonDown(0) && mouseInPlayerCircle && inGame.activeSelf && !mouseInBlackhole)
         {
             audioSource.PlayOneShot(audioClip2);
             Player.playerPosition += new Vector2(Random.Range(-RandomVector.x, RandomVector.x), Random.Range(-RandomVector.y, RandomVector.y));
-            GameObject TempDialogue = Instantiate(dialogue, textOffset + Player.playerPosition, Quaternion.identity) as GameObject;
+            GameObject TempDialogue = Instantiate(dialogue, textOffset + Player.playerPosition, Quaternion.identity);
             TempDialogue.transform.parent = Player.playerRB.transform;
             TempDialogue.GetComponent<TextMesh>().text = randomText[Random.Range(0 , randomText.Length)];
             Destroy(TempDialogue, 3f);

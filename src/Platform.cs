@@ -50,7 +50,7 @@ public class Platform : MonoBehaviour
         if(collision.gameObject.CompareTag("Player"))
         {
             transform.localScale -= new Vector3(0.5f, 0.5f, 0.5f);
-            GameObject tempExplosion = Instantiate(collisionExplosion, location, Quaternion.identity) as GameObject;
+            GameObject tempExplosion = Instantiate(collisionExplosion, location, Quaternion.identity);
             Destroy(tempExplosion, 5f);
             if (transform.localScale.x <= 0.5f)
             {

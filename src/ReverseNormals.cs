@@ -5,7 +5,7 @@ public class ReverseNormals : MonoBehaviour
 {
     void Start()
     {
-        MeshFilter filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
+        MeshFilter filter = GetComponent<MeshFilter>();
         if(filter != null)
         {
             Mesh mesh = filter.mesh;

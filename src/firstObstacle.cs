@@ -9,7 +9,7 @@ public class firstObstacle : MonoBehaviour
         {
             Player.playerPower += 20;
             Destroy(gameObject);
-            firstParticle = Instantiate(firstParticle, transform.position, Quaternion.identity) as GameObject;
+            firstParticle = Instantiate(firstParticle, transform.position, Quaternion.identity);
             Destroy(firstParticle, 5f);
             
         }

@@ -91,7 +91,6 @@ public class GameObject : Object
         return c;
     }
     public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-    public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
     public bool CompareTag(string tag) => this.tag == tag;
     public void SendMessage(string methodName, object value)
     {
@@ -116,7 +115,6 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-    public Component GetComponent(Type type) => gameObject.GetComponent(type);
     internal Component Copy()
     {
         Component copy = (Component)MemberwiseClone();
