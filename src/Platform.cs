@@ -44,13 +44,11 @@ public class Platform : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         scaleUp = false;
-        ContactPoint2D contact = collision.contacts[0];
-        Vector2 location = contact.point;
 
         if(collision.gameObject.CompareTag("Player"))
         {
             transform.localScale -= new Vector3(0.5f, 0.5f, 0.5f);
-            GameObject tempExplosion = Instantiate(collisionExplosion, location, Quaternion.identity);
+            GameObject tempExplosion = Instantiate(collisionExplosion, collision.contacts[0].point, Quaternion.identity);
             Destroy(tempExplosion, 5f);
             if (transform.localScale.x <= 0.5f)
             {
