@@ -3,19 +3,19 @@ using UnityEngine.UI;
 public class BestScore : MonoBehaviour
 {
     public Text highScore;
-    private float scoreInt;
+    private float score;
 
     private void Start()
     {
         highScore.text = PlayerPrefs.GetFloat("HighScore", 0).ToString("0");
-        scoreInt = Player.playerScore;
+        score = Player.playerScore;
     }
     public void Update()
      {
-        if(scoreInt > PlayerPrefs.GetFloat("HighScore", 0))
+        if(score > PlayerPrefs.GetFloat("HighScore", 0))
         {
-            PlayerPrefs.SetFloat("HighScore", scoreInt);
-            highScore.text = scoreInt.ToString("0");
+            PlayerPrefs.SetFloat("HighScore", score);
+            highScore.text = score.ToString("0");
 
             Debug.Log(highScore);
         }

@@ -26,7 +26,7 @@ public class CanasScript : MonoBehaviour
     //fading\\
 
     public Image blackGameOver;
-    Color image;
+    Color color;
 
     public bool adsHasPurchased;
     private void Awake()
@@ -80,11 +80,11 @@ public class CanasScript : MonoBehaviour
     {
         blackGameOver.enabled = true;
 
-        image = blackGameOver.color;
+        color = blackGameOver.color;
         while (blackGameOver.color.a < 1f)
         {
-            image.a = Mathf.MoveTowards(image.a, 1, 5f * Time.unscaledDeltaTime);
-            blackGameOver.color = image;
+            color.a = Mathf.MoveTowards(color.a, 1, 5f * Time.unscaledDeltaTime);
+            blackGameOver.color = color;
             yield return null;
         }
         SceneManager.LoadScene(0);

@@ -4,7 +4,7 @@ public class Player : MonoBehaviour
     public static Rigidbody2D playerRB;
     public static float playerPower;
     public static float playerScore;
-    private float playerHighScore;
+    private float playerHeight;
     public static Vector2 playerPosition;
     public Transform cameraPosition;
 
@@ -46,10 +46,10 @@ public class Player : MonoBehaviour
     }
     void scoring()
     {
-        playerHighScore = playerPosition.y;
-        if(playerHighScore > playerScore)
+        playerHeight = playerPosition.y;
+        if(playerHeight > playerScore)
         {
-            playerScore = playerHighScore;
+            playerScore = playerHeight;
         }
     }
     void playerDead()

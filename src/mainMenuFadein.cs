@@ -6,21 +6,21 @@ using UnityEngine.UI;
 public class mainMenuFadein : MonoBehaviour
 {
     public Image Black;
-    Color image;
+    Color color;
 
 	void Start()
     {
-        image = Black.color;
+        color = Black.color;
         StartCoroutine(FadeIn());
 
     }
     IEnumerator FadeIn()
     {
         
-        while (image.a > 0)
+        while (color.a > 0)
         {
-            image.a = Mathf.MoveTowards(image.a, 0, 1 * Time.unscaledDeltaTime);
-            Black.color = image;
+            color.a = Mathf.MoveTowards(color.a, 0, 1 * Time.unscaledDeltaTime);
+            Black.color = color;
             if (Black.color.a <= 0)
             {
                 Black.enabled = false;
