@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, each through Scenes.Load and the player loop as the example joins them.
+// One test a job of the game, each through Scenes.Load and the player loop as the example joins them.
 public class JobTests
 {
     public JobTests()
