@@ -40,7 +40,7 @@ public static class Host
                     Input.Tap(float.Parse(words[1]), float.Parse(words[2]));
                     break;
                 case "wait":
-                    for (int i = (int)Math.Round(float.Parse(words[1]) / 0.02f); i > 1; i--)
+                    for (int i = (int)Math.Round(float.Parse(words[1]) / Time.unscaledDeltaTime); i > 1; i--)
                     {
                         PlayerLoop.Frame();
                     }

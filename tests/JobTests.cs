@@ -24,7 +24,7 @@ public class JobTests
     // keeps the player up, bouncing it off the floor whenever it falls fast
     static void Fly(float seconds)
     {
-        for (int i = 0; i < seconds / 0.02f; i++)
+        for (int i = 0; i < seconds / Time.unscaledDeltaTime; i++)
         {
             Host.Run(Player.playerRB.velocity.y < -4 ? "touch Floor" : "wait 0.02");
         }
